@@ -60,7 +60,7 @@ namespace ZALLALIA
             {
                 return false;
             }
-            if( string.Compare(Encoding.GetEncoding("GB2312").GetString(buffer, 0, 3), "IXREMEX") != 0 )
+            if( string.Compare(Encoding.GetEncoding("GB2312").GetString(buffer, 0, 7), "IXREMEX") != 0 )
             {
                 return false;
             }
@@ -208,6 +208,9 @@ namespace ZALLALIA
                 m_TestData._DesigneLLength = App.gJLProjectMessage.DesigneLLength;
                 m_TestData._HoleToPileDistance = App.gJLProjectMessage.HoleToPileDistance;
                 m_TestData.Int32Eincrease = App.GJLWaveDateManager.Int32Eincrease;
+                m_TestData.LabeLineDepthindex = new System.Collections.Generic.List<int>(App.GJLWaveDateManager.LabelDataIndex);
+                m_TestData.DataSmooth = App.GJLWaveDateManager.SmoothData;
+                m_TestData.ESmooth = App.GJLWaveDateManager.SmoothType;
                 for( int i = 0; i < 3; i++ )
                 {
                     m_TestData.NewWaveOperates[i] = App.GJLWaveDateManager.NewWaveOperates[i];

@@ -39,7 +39,7 @@ namespace ZALLALIA
         /// App.GJLBatchExportReportMng.CProjectMessagePara. Source is read once here, so if that
         /// object is later replaced, these bindings keep pointing at the old instance. A path that
         /// does not match a source property name does not throw; the field simply stays unbound.
-        /// That is why paths such as "ProjeceName", "TestPople" and "DesigneLLength" must match the
+        /// That is why paths such as "ProjeceName", "TestPeople" and "DesigneLLength" must match the
         /// source exactly.
         /// </summary>
         private void InitializeBinding()
@@ -64,7 +64,7 @@ namespace ZALLALIA
             this.ProjectNameTB.SetBinding(System.Windows.Controls.TextBox.TextProperty, projectNameBinding); 
             System.Windows.Data.Binding testPeopleBinding = new System.Windows.Data.Binding
             {
-                Path = new PropertyPath("TestPople"),
+                Path = new PropertyPath("TestPeople"),
                 Mode = System.Windows.Data.BindingMode.TwoWay,
                 Source = App.GJLBatchExportReportMng.CProjectMessagePara,
                 UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged

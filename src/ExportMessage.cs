@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.ComponentModel;
-using MCPSCollectionClass;
 using System.Windows.Controls;
 using System.Drawing;
 using System.Drawing.Imaging;

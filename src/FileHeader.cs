@@ -42,7 +42,7 @@ namespace ZALLALIA
             // without '-', or one that is too short, throws.
             fileversion = tempstr.Remove(0, 4).Remove(0, tempstr.IndexOf('-',0) + 1).Substring(0,tempstr.IndexOf('-',0) + 2);
             //记录文件版本
-            if (App.GJLCurrentEWindowDefine == NewFileType.MainFile)
+            if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
             {
                 App.MainFileVersion = fileversion;
             }

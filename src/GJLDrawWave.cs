@@ -160,7 +160,7 @@ namespace ZALLALIA
             _contextMenu = new ContextMenu();
 
             int DataCount = ICountData;
-            if (App.GJLWaveDateManager.SmoothType == eSmoothType.MAXIMUM&& App.GJLWaveDateManager.SmoothData!= 0)
+            if (App.GJLWaveDateManager.SmoothType == Smooth.InsertSmooth&& App.GJLWaveDateManager.SmoothData!= 0)
             {
                 // With maximum smoothing every SmoothData+1 raw samples become one drawn point, so
                 // the end sentinel is the smoothed count. For example, 101 samples with SmoothData

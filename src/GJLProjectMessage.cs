@@ -7,7 +7,7 @@ namespace ZALLALIA
     /// <summary>
     /// Project details of one test, bound to the UI. Every setter except IsExportHoleOffseImage
     /// sets CAppFile.IsProjectMessageChange, but only while App.GJLCurrentEWindowDefine is
-    /// EdgeWindow.Test. Edits made in any other window leave the project unmarked.
+    /// EWindowDefine.Main. Edits made in any other window leave the project unmarked.
     /// </summary>
     public class GJLProjectMessage : INotifyPropertyChanged
     {
@@ -48,9 +48,9 @@ namespace ZALLALIA
                     _HoleToPileDistance = value;
                     // Both Test-window checks run before OnPropertyChanged. Listeners therefore
                     // see the redraw request and the change flag already set.
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         (System.Windows.Application.Current.MainWindow as MainWindow).myMainView.curveStaff.UpdataWave = true;
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     OnPropertyChanged("HoleToPileDistance");
                 }
@@ -65,7 +65,7 @@ namespace ZALLALIA
                 if (_projeceName != value)
                 {
                     _projeceName = value;
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     OnPropertyChanged("ProjeceName");
                 }
@@ -81,7 +81,7 @@ namespace ZALLALIA
                 {
                     // The change flag is set before the new value is stored. The result is the
                     // same as in the other setters, because nothing reads the field in between.
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _HoleZhuanId = value;
                     OnPropertyChanged("HoleZhuanId");
@@ -96,7 +96,7 @@ namespace ZALLALIA
             {
                 if (_TestPeople != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _TestPeople = value;
                     OnPropertyChanged("TestPeople");
@@ -111,7 +111,7 @@ namespace ZALLALIA
             {
                 if (_TestMachine != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _TestMachine = value;
                     OnPropertyChanged("TestMachine");
@@ -126,7 +126,7 @@ namespace ZALLALIA
             {
                 if (_UpDirection != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _UpDirection = value;
                     OnPropertyChanged("UpDirection");
@@ -141,7 +141,7 @@ namespace ZALLALIA
             {
                 if (_DesignLength != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _DesignLength = value;
                     OnPropertyChanged("DesignLength");
@@ -156,7 +156,7 @@ namespace ZALLALIA
             {
                 if (_TestDate != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _TestDate = value;
                     OnPropertyChanged("TestDate");
@@ -171,7 +171,7 @@ namespace ZALLALIA
             {
                 if (_DesigneLLength != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _DesigneLLength = value;
                     OnPropertyChanged("DesigneLLength");
@@ -186,7 +186,7 @@ namespace ZALLALIA
             {
                 if (_ReportDate != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _ReportDate = value;
                     OnPropertyChanged("ReportDate");
@@ -201,7 +201,7 @@ namespace ZALLALIA
             {
                 if (_HoleBottomLocation != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _HoleBottomLocation = value;
                     OnPropertyChanged("HoleBottomLocation");
@@ -216,7 +216,7 @@ namespace ZALLALIA
             {
                 if (_HolePileDistance != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _HolePileDistance = value;
                     OnPropertyChanged("HolePileDistance");
@@ -231,7 +231,7 @@ namespace ZALLALIA
             {
                 if (_StartLocation != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _StartLocation = value;
                     OnPropertyChanged("StartLocation");
@@ -246,7 +246,7 @@ namespace ZALLALIA
             {
                 if (_OffsetAngle != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _OffsetAngle = value;
                     OnPropertyChanged("OffsetAngle");
@@ -261,7 +261,7 @@ namespace ZALLALIA
             {
                 if (_MeasureLength != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _MeasureLength = value;
                     OnPropertyChanged("MeasureLength");
@@ -276,7 +276,7 @@ namespace ZALLALIA
             {
                 if (_PileDiameter != value)
                 {
-                    if (App.GJLCurrentEWindowDefine == EdgeWindow.Test)
+                    if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
                         CAppFile.IsProjectMessageChange = true;
                     _PileDiameter = value;
                     OnPropertyChanged("PileDiameter");

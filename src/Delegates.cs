@@ -1,0 +1,5 @@
+namespace ZALLALIA
+{
+    public delegate void SampleOptionChangedDelegate();
+    public delegate void refreshWave();
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ZALLALIA
+{
+    [Flags]
+    public enum SampleMetadataOptions
+    {
+        None = 0,
+        SampleOption = 1
+    }
+}

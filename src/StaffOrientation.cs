@@ -1,0 +1,8 @@
+namespace ZALLALIA
+{
+    public enum StaffOrientation
+    {
+        Horizontal,
+        Vertocal
+    }
+}

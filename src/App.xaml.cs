@@ -392,6 +392,11 @@ namespace ZALLALIA
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                 Converter = HoleToPileConverter,
             });
+
+            //孔位图
+            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrentDisProperty, new Binding("HolePileDistance") { Source = App.gJLProjectMessage, Mode = BindingMode.TwoWay });
+            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrrentAngleProperty, new Binding("OffsetAngle") { Source = App.gJLProjectMessage, Mode = BindingMode.TwoWay });
+            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.PileRProperty, new Binding("PileDiameter") { Source = App.gJLProjectMessage, Mode = BindingMode.TwoWay });
         }
 
 

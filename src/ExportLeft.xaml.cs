@@ -189,12 +189,10 @@ namespace ZALLALIA
                 UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged 
             };
             this.PileToHoleDistanceTB.SetBinding(TextBox.TextProperty, pileToHoleDistanceBing);
-            // A Binding cannot be changed after first use but can be attached to more targets.
-            // Reusing these gives the drawing the same path, source, converter and TwoWay mode as
-            // the text boxes, so a change made on the drawing's property also writes back to the
-            // source.
-            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrentDisProperty, holePileDistanceBinding);
-            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrrentAngleProperty, offsetAngleBinding);
+            // The drawing's properties are Int32, so they bind the same paths TwoWay without the
+            // text converter; a change made on the drawing also writes back to the source.
+            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrentDisProperty, new System.Windows.Data.Binding("HolePileDistance") { Source = App.GJLBatchExportReportMng.CProjectMessagePara, Mode = System.Windows.Data.BindingMode.TwoWay });
+            this.drawHoleBitmap.SetBinding(DrawHoleBitmap.CurrrentAngleProperty, new System.Windows.Data.Binding("OffsetAngle") { Source = App.GJLBatchExportReportMng.CProjectMessagePara, Mode = System.Windows.Data.BindingMode.TwoWay });
         }
 
 		private void ExportReportLeft_Loaded(object sender, System.Windows.RoutedEventArgs e)

@@ -207,7 +207,7 @@ namespace ZALLALIA
         private void InsertTable(Aspose.Words.DocumentBuilder builder, int fontsize, string fontname, GJLProjectMessage projectMessage)
         {
             Aspose.Words.PageSetup pageSetup = builder.PageSetup;
-            MainWindow mainWindow = (MainWindow)Application.Current.MainWindow;
+            MainWindow mainWindow = Application.Current.MainWindow as MainWindow;
             builder.StartTable();//测量工程量开始
             builder.InsertCell();
             //设置字体 true为加粗

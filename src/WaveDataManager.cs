@@ -459,7 +459,7 @@ namespace ZALLALIA
         {
             // The unit has already been switched when this runs, so the new unit decides which way
             // to convert; calling it twice without a switch applies the factor twice.
-            if (string.Compare(_Unit, "nT") == 0)
+            if (string.Compare(_Unit, "nT") != 0)
             {
                 for (int i = 0; i < xdeal.Count; i++)
                 {

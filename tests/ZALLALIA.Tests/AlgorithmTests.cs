@@ -42,15 +42,18 @@ namespace ZALLALIA.Tests
         }
 
         [Fact]
-        public void HullMoveAverageKeepsALevelSignalLevel()
+        public void HullMoveAverageFollowsARampWithoutLag()
         {
-            float[] level = new float[20];
-            for (int i = 0; i < level.Length; i++)
-                level[i] = 7.5f;
-            HullMoveAverage average = new HullMoveAverage(4, level, level.Length);
+            float[] ramp = new float[20];
+            for (int i = 0; i < ramp.Length; i++)
+                ramp[i] = i;
+            HullMoveAverage average = new HullMoveAverage(4, ramp, ramp.Length);
             average.CalHMA();
 
-            Assert.All(average.FAHMA, value => Assert.Equal(7.5f, value, 4));
+            // away from the copied tail, the Hull average of a straight line is the line itself
+            for (int i = 0; i < 14; i++)
+                Assert.Equal(i, average.FAHMA[i], 4);
+            Assert.Equal(19f, average.FAHMA[19]);
         }
 
         [Fact]

@@ -31,6 +31,25 @@ namespace ZALLALIA.Tests
         };
 
         [Fact]
+        public void HeaderCheckWantsTheWholeMagicAndTheSectionOffsets()
+        {
+            System.Reflection.MethodInfo isFileWrong = typeof(CAppFile).GetMethod("IsFileWrong", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Func<string, int, bool> check = (magic, dataOffset) =>
+            {
+                byte[] buffer = new byte[TestDataOffset];
+                Encoding.ASCII.GetBytes(magic).CopyTo(buffer, 0);
+                BitConverter.GetBytes(80).CopyTo(buffer, 40);
+                BitConverter.GetBytes(499).CopyTo(buffer, 44);
+                BitConverter.GetBytes(dataOffset).CopyTo(buffer, 76);
+                return (bool)isFileWrong.Invoke(new CAppFile(), new object[] { buffer });
+            };
+
+            Assert.True(check("IXREMEX-V1.0", TestDataOffset));
+            Assert.False(check("IXRXXXX-V1.0", TestDataOffset));
+            Assert.False(check("IXREMEX-V1.0", 534));
+        }
+
+        [Fact]
         public void RctSamplesAreReadIntoDepthAndFieldLists()
         {
             TestData data = new TestData();

@@ -36,24 +36,36 @@ namespace ZALLALIA
             Bind(window, menu, CustomCommands.ExportWordCommand, () => Save(window, "Word文档|*.doc", (path, report) => new ExportWord().GenerateBatchReport(path, report)), canExecute);
         }
 
-        private static void Bind(Window window, MenuItem menu, RoutedCommand command, Action action, Func<bool> canExecute)
+        /// <summary>
+        /// Binds the command on the window and lists it in the menu, whose item shows the
+        /// command's text and key. A null canExecute always allows it.
+        /// </summary>
+        public static void Bind(Window window, MenuItem menu, RoutedCommand command, Action action, Func<bool> canExecute)
         {
-            window.CommandBindings.Add(new CommandBinding(command, (s, e) => action(), (s, e) => e.CanExecute = canExecute()));
+            window.CommandBindings.Add(new CommandBinding(command, (s, e) => action(), (s, e) => e.CanExecute = canExecute == null || canExecute()));
             menu.Items.Add(new MenuItem { Command = command });
         }
 
-        private static MemoryStream CreateXps()
+        /// <summary>
+        /// Runs a long export with the wait window shown.
+        /// </summary>
+        public static void Wait(Action action)
         {
-            MemoryStream xps = new MemoryStream();
             CustomWait.Start();
             try
             {
-                new ExportWord().GengrageMGDXps(ref xps, App.GJLBatchExportReportMng);
+                action();
             }
             finally
             {
                 CustomWait.Stop();
             }
+        }
+
+        private static MemoryStream CreateXps()
+        {
+            MemoryStream xps = new MemoryStream();
+            Wait(() => new ExportWord().GengrageMGDXps(ref xps, App.GJLBatchExportReportMng));
             return xps;
         }
 
@@ -84,15 +96,7 @@ namespace ZALLALIA
             SaveFileDialog dialog = new SaveFileDialog { Filter = filter };
             if (dialog.ShowDialog(owner) == true)
             {
-                CustomWait.Start();
-                try
-                {
-                    export(dialog.FileName, App.GJLBatchExportReportMng);
-                }
-                finally
-                {
-                    CustomWait.Stop();
-                }
+                Wait(() => export(dialog.FileName, App.GJLBatchExportReportMng));
             }
         }
     }

@@ -97,7 +97,7 @@ namespace ZALLALIA
             }
         }
 
-        private void OpenFile_Executed(object sender, ExecutedRoutedEventArgs e)
+        private void OpenFileWithDialog()
         {
             OpenFileDialog dialog = new OpenFileDialog { Filter = "测试文件|*.RCT;*.RCTP" };
             if (dialog.ShowDialog(this) == true)
@@ -106,7 +106,7 @@ namespace ZALLALIA
             }
         }
 
-        private void SaveAsFile_Executed(object sender, ExecutedRoutedEventArgs e)
+        private void SaveAsFileWithDialog()
         {
             SaveFileDialog dialog = new SaveFileDialog { Filter = "分析文件|*.RCTP", FileName = Path.GetFileNameWithoutExtension(App.FileProject.OpenFile) };
             if (dialog.ShowDialog(this) == true)
@@ -306,22 +306,27 @@ namespace ZALLALIA
             }
             GJLWaveType shown = Manager.EGJLWaveType;
             ShowWave(waveType);
-            CustomWait.Start();
             try
             {
-                if (kind == ExportKind.Report)
+                BatchReportCommands.Wait(() =>
                 {
-                    new ExportWord().DoExportWordReport(fileName, Manager, App.gJLProjectMessage, waveType);
-                }
-                else
-                {
-                    new ExportWord().DoExportImage(fileName, Manager, App.gJLProjectMessage);
-                }
+                    if (kind == ExportKind.Report)
+                    {
+                        new ExportWord().DoExportWordReport(fileName, Manager, App.gJLProjectMessage, waveType);
+                    }
+                    else
+                    {
+                        new ExportWord().DoExportImage(fileName, Manager, App.gJLProjectMessage);
+                    }
+                });
             }
             finally
             {
-                CustomWait.Stop();
                 ShowWave(shown);
+            }
+            if (!File.Exists(fileName))
+            {
+                return;
             }
             if (kind == ExportKind.Preview)
             {
@@ -362,8 +367,7 @@ namespace ZALLALIA
 
         private void Bind(MenuItem menu, RoutedCommand command, Action action, Func<bool> canExecute)
         {
-            CommandBindings.Add(new CommandBinding(command, (s, e) => action(), (s, e) => e.CanExecute = canExecute == null || canExecute()));
-            menu.Items.Add(new MenuItem { Command = command });
+            BatchReportCommands.Bind(this, menu, command, action, canExecute);
         }
 
         private MenuItem AddMenu(string header)
@@ -382,9 +386,9 @@ namespace ZALLALIA
             Func<bool> batch = () => App.GJLCurrentEWindowDefine == EWindowDefine.EBatchExportReport;
 
             MenuItem menu = AddMenu("文件");
-            Bind(menu, CustomCommands.OpenFileCommand, () => OpenFile_Executed(null, null), () => App.GJLCurrentEWindowDefine == EWindowDefine.Main);
+            Bind(menu, CustomCommands.OpenFileCommand, OpenFileWithDialog, () => App.GJLCurrentEWindowDefine == EWindowDefine.Main);
             Bind(menu, CustomCommands.SaveFileCommand, () => saveFile(), file);
-            Bind(menu, CustomCommands.SaveAsFileCommand, () => SaveAsFile_Executed(null, null), file);
+            Bind(menu, CustomCommands.SaveAsFileCommand, SaveAsFileWithDialog, file);
             MenuItem recentMenu = new MenuItem { Header = CustomCommands.RecentListCommand.Text };
             recentMenu.Items.Add(new MenuItem());
             recentMenu.SubmenuOpened += RecentMenu_SubmenuOpened;

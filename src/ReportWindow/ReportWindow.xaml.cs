@@ -14,8 +14,7 @@ namespace ZALLALIA
             InitializeComponent();
             Title = myAppVersionInfo.AppName;
             BatchReportCommands.Bind(this, reportMenu, () => App.GJLCurrentEWindowDefine == EWindowDefine.EBatchExportReport);
-            CommandBindings.Add(new System.Windows.Input.CommandBinding(CustomCommands.ExitExportReportCommand, (s, e) => Close()));
-            reportMenu.Items.Add(new System.Windows.Controls.MenuItem { Command = CustomCommands.ExitExportReportCommand });
+            BatchReportCommands.Bind(this, reportMenu, CustomCommands.ExitExportReportCommand, Close, null);
         }
 
         private void ReportWindow_Loaded(object sender, RoutedEventArgs e)

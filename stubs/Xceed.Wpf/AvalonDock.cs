@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
+using System.Windows.Media;
 using Xceed.Wpf.AvalonDock.Layout;
 
 [assembly: XmlnsDefinition("http://schemas.xceed.com/wpf/xaml/avalondock", "Xceed.Wpf.AvalonDock")]
@@ -16,8 +17,10 @@ using Xceed.Wpf.AvalonDock.Layout;
 namespace Xceed.Wpf.AvalonDock
 {
     [ContentProperty("Layout")]
-    public class DockingManager : ContentControl
+    public class DockingManager : Control
     {
+        private UIElement _view;
+
         public LayoutRoot Layout { get; set; }
 
         protected override void OnInitialized(EventArgs e)
@@ -25,8 +28,29 @@ namespace Xceed.Wpf.AvalonDock
             base.OnInitialized(e);
             if (Layout != null && Layout.RootPanel != null)
             {
-                Content = BuildPanel(Layout.RootPanel);
+                _view = BuildPanel(Layout.RootPanel);
+                AddLogicalChild(_view);
+                AddVisualChild(_view);
             }
+        }
+
+        protected override int VisualChildrenCount { get { return _view == null ? 0 : 1; } }
+
+        protected override Visual GetVisualChild(int index) { return _view; }
+
+        protected override Size MeasureOverride(Size constraint)
+        {
+            if (_view == null)
+                return new Size();
+            _view.Measure(constraint);
+            return _view.DesiredSize;
+        }
+
+        protected override Size ArrangeOverride(Size arrangeBounds)
+        {
+            if (_view != null)
+                _view.Arrange(new Rect(arrangeBounds));
+            return arrangeBounds;
         }
 
         private static UIElement BuildPanel(LayoutPanel panel)

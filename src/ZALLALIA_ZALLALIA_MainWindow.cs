@@ -148,16 +148,16 @@ namespace ZALLALIA
             _projectMessageCommand = new RoutedUICommand("projectmessage", "projectmessage", typeof(CustomCommands));
             _projectMessageCommand.InputGestures.Add(new KeyGesture(Key.F9, ModifierKeys.None, "F9"));
 
-            _PrintPreViewCommand = new RoutedUICommand("projectmessage", "projectmessage", typeof(CustomCommands));
+            _PrintPreViewCommand = new RoutedUICommand("PrintPreView", "PrintPreView", typeof(CustomCommands));
             _PrintPreViewCommand.InputGestures.Add(new KeyGesture(Key.P, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+P"));
 
-            _PrintExportCommand = new RoutedUICommand("projectmessage", "projectmessage", typeof(CustomCommands));
+            _PrintExportCommand = new RoutedUICommand("PrintExport", "PrintExport", typeof(CustomCommands));
             _PrintExportCommand.InputGestures.Add(new KeyGesture(Key.E, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+E"));
 
-            _ExitExportReportCommand = new RoutedUICommand("projectmessage", "projectmessage", typeof(CustomCommands));
+            _ExitExportReportCommand = new RoutedUICommand("ExitExportReport", "ExitExportReport", typeof(CustomCommands));
             _ExitExportReportCommand.InputGestures.Add(new KeyGesture(Key.Q, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+Q"));
 
-            _ExportWordCommand = new RoutedUICommand("projectmessage", "projectmessage", typeof(CustomCommands));
+            _ExportWordCommand = new RoutedUICommand("ExportWord", "ExportWord", typeof(CustomCommands));
             _ExportWordCommand.InputGestures.Add(new KeyGesture(Key.W, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+W"));
 
             _ExportEMFImageCommand = new RoutedUICommand("ExportEMFImage", "ExportEMFImage", typeof(CustomCommands));

@@ -297,6 +297,8 @@ namespace ZALLALIA
             App.AppFile.m_TestData.X = newx;
             App.AppFile.m_TestData.Depth2 = newdata;
             App.GJLWaveDateManager.SetValue(App.AppFile, false);
+            // SetValue clears the change flags as after a load; this edit still has to be saved.
+            CAppFile.isFileChange = true;
          
             // This is set only after the new lists are stored and handed to the manager.
             mainwindow.myMainView.curveStaff.UpdataWave = true;

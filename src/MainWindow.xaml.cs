@@ -42,6 +42,7 @@ namespace ZALLALIA
             myMainView.paraBar.InitialTreeNode(App.FileProject.FileDocumentPath, App.FileProject.FilePath);
             myMainView.datagram.Refreshdata();
             myMainView.curveStaff.UpdataWave = true;
+            myMainView.UpdataUnit = true;
             Title = myAppVersionInfo.AppName + " - " + filePath;
             return true;
         }

@@ -17,8 +17,6 @@ namespace ZALLALIA
     /// </summary>
     public partial class MainWindow : Window
     {
-        private BatchExportReportView batchView;
-
         public MainWindow()
         {
             InitializeComponent();
@@ -52,16 +50,7 @@ namespace ZALLALIA
         /// </summary>
         public void OpenFileByClickDocument()
         {
-            OpenWithStatus(App.ArgsOpenFile.Trim());
-        }
-
-        private void OpenWithStatus(string filePath)
-        {
-            UpdateStatusInfo("正在打开工程件", 0);
-            if (OpenFile(filePath))
-            {
-                UpdateStatusInfo("打开工程文件完毕", 0);
-            }
+            myMainView.paraBar.SwitchItemPro(App.ArgsOpenFile.Trim());
         }
 
         /// <summary>
@@ -103,7 +92,7 @@ namespace ZALLALIA
             OpenFileDialog dialog = new OpenFileDialog { Filter = "测试文件|*.RCT;*.RCTP" };
             if (dialog.ShowDialog(this) == true)
             {
-                OpenWithStatus(dialog.FileName);
+                myMainView.paraBar.SwitchItemPro(dialog.FileName);
             }
         }
 
@@ -134,7 +123,7 @@ namespace ZALLALIA
                     files.Add(record.AnalysisFile);
                     MenuItem item = new MenuItem { Header = record.AnalysisFile.Replace("_", "__") };
                     string file = record.AnalysisFile;
-                    item.Click += (s, args) => OpenWithStatus(file);
+                    item.Click += (s, args) => myMainView.paraBar.SwitchItemPro(file);
                     recentMenu.Items.Add(item);
                 }
             }
@@ -345,7 +334,7 @@ namespace ZALLALIA
 
         private void EnterBatchReport()
         {
-            batchView = new BatchExportReportView();
+            BatchExportReportView batchView = new BatchExportReportView();
             if (BatchReportCommands.Fill(batchView))
             {
                 mainContent.Content = batchView;

@@ -240,6 +240,13 @@ namespace ZALLALIA
         /// </summary>
         private void rowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {
+            // WPF raises RowEditEnding before the row's cells are written to the item, so the
+            // rebuild waits until the edit is committed.
+            Dispatcher.BeginInvoke(new Action(RebuildFromRows));
+        }
+
+        private void RebuildFromRows()
+        {
             List<float> newdata = new List<float>();
             List<float> newx = new List<float>();
             for (int i = 0; i < dataNodes1.Count; i++)

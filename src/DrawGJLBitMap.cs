@@ -145,6 +145,7 @@ namespace ZALLALIA
             _actualHeight = ActualHeight;
             _actualWidth = ActualWidth;
             IsReDraw = false;
+            setValue();
             this.InvalidateVisual();
         }
         /// <summary>

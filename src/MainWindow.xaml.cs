@@ -22,7 +22,14 @@ namespace ZALLALIA
             InitializeComponent();
             Title = myAppVersionInfo.AppName;
             InitializeCommands();
+            // The details panel redraws the curves, so like the commands it is enabled only while
+            // a file is shown. RequerySuggested holds its handlers weakly, hence the field.
+            followFileShown = (s, e) => myMainView.messageControl.IsEnabled = IsFileShown();
+            followFileShown(this, EventArgs.Empty);
+            CommandManager.RequerySuggested += followFileShown;
         }
+
+        private readonly EventHandler followFileShown;
 
         #region 文件
         /// <summary>
@@ -186,6 +193,7 @@ namespace ZALLALIA
             Manager.LabelDataIndex.Clear();
             Manager.LabelDataIndex.AddRange(indices);
             Recalculate();
+            App.gJLProjectMessage.MeasureLength = Manager.GetMeasureLength();
         }
 
         private delegate void IndexMap(ref int index);
@@ -213,6 +221,8 @@ namespace ZALLALIA
 
         private void MoveCurrent(int step)
         {
+            // Logged downwards (direction 0), the index runs against the screen, as in GJLDrawWave's drag.
+            step = Manager._Direction == 0 ? -step : step;
             int index = Math.Max(0, Math.Min(Manager.DrawX.Count - 1, Manager.CurrentLabelDataIndex + step));
             Manager.CurrentLabelDataIndex = index;
             Manager.UpdateGJLMessageValue(index);
@@ -243,7 +253,11 @@ namespace ZALLALIA
             CMyExcel excel = new CMyExcel();
             if (excel.ShowExportExcelDialog("导出Excel"))
             {
-                excel.DoExportExcel(new List<float[]> { Manager.DrawX.ToArray(), Manager.DrawUpY.ToArray() });
+                // The workbook's second column holds the Z curve, whatever view is shown.
+                GJLWaveType shown = DrawView(GJLWaveType.MagneticField_Z);
+                List<float[]> data = new List<float[]> { Manager.DrawX.ToArray(), Manager.DrawUpY.ToArray() };
+                DrawView(shown);
+                excel.DoExportExcel(data);
                 UpdateStatusInfo("导出Excel完毕", 0);
             }
         }
@@ -294,8 +308,7 @@ namespace ZALLALIA
                 }
                 fileName = dialog.FileName;
             }
-            GJLWaveType shown = Manager.EGJLWaveType;
-            ShowWave(waveType);
+            GJLWaveType shown = DrawView(waveType);
             try
             {
                 BatchReportCommands.Wait(() =>
@@ -312,7 +325,7 @@ namespace ZALLALIA
             }
             finally
             {
-                ShowWave(shown);
+                DrawView(shown);
             }
             if (!File.Exists(fileName))
             {
@@ -330,6 +343,18 @@ namespace ZALLALIA
             {
                 UpdateStatusInfo("导出完毕: " + fileName, 0);
             }
+        }
+
+        /// <summary>
+        /// Draws another view's curve without InitOperateValue, so the undo list and a half-set
+        /// local scale stay; returns the view drawn before.
+        /// </summary>
+        private GJLWaveType DrawView(GJLWaveType waveType)
+        {
+            GJLWaveType shown = Manager.EGJLWaveType;
+            Manager.EGJLWaveType = waveType;
+            Manager.SetDrawValue();
+            return shown;
         }
 
         private void EnterBatchReport()
@@ -401,7 +426,7 @@ namespace ZALLALIA
             Bind(menu, CustomCommands.RecoverH, () => ApplySmoothing(Manager.SmoothType, 0), file);
             Bind(menu, CustomCommands.Increase, () => { Manager.Int32Eincrease++; Recalculate(); }, file);
             Bind(menu, CustomCommands.ERecover, () => { Manager.Int32Eincrease = 1; Recalculate(); }, file);
-            Bind(menu, CustomCommands.Recover, () => { Manager.Recover(); Redraw(); }, file);
+            Bind(menu, CustomCommands.Recover, () => { Manager.Recover(); App.gJLProjectMessage.MeasureLength = Manager.GetMeasureLength(); Redraw(); }, file);
             Bind(menu, CustomCommands.Label, () => { Manager.LabeData(); CAppFile.isFileChange = true; Redraw(); }, file);
             Bind(menu, CustomCommands.Cancel, () => { Manager.RemoveLabeData(); CAppFile.isFileChange = true; Redraw(); }, () => file() && Manager.LabelDataIndex.Count > 0);
             Bind(menu, CustomCommands.CancelAll, () => { Manager.RemoveAllLabeData(); CAppFile.isFileChange = true; Redraw(); }, file);

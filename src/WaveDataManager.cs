@@ -274,6 +274,8 @@ namespace ZALLALIA
                 StartLocation = appFile.m_TestData.Depth2[0];
             }
 
+            // GetMeasureLength adds this file's 试孔桩距 to a single label, so it is copied first.
+            gJLProjectMessage.HoleToPileDistance = appFile.m_TestData._HoleToPileDistance;
             float MeasureLength = GetMeasureLength();
             this.StarLocation = StartLocation;
             this.BottomLocation = BottomLocation;
@@ -294,7 +296,6 @@ namespace ZALLALIA
             gJLProjectMessage.OffsetAngle = appFile.m_TestBaseArgs.OffsetAngle;
             gJLProjectMessage.MeasureLength = MeasureLength;
             gJLProjectMessage.PileDiameter = appFile.m_TestBaseArgs.PileDiameter;
-            gJLProjectMessage.HoleToPileDistance = appFile.m_TestData._HoleToPileDistance;
         }
 
 
@@ -986,6 +987,9 @@ namespace ZALLALIA
         /// </summary>
         public void ClearValue()
         {
+            // The gain is reset first: its change recomputes through the 增幅 box's binding, which
+            // must still find the lists filled.
+            Int32Eincrease = 1;
             this.depth.Clear();
             this.depthdeal.Clear();
             this.x.Clear();
@@ -1009,7 +1013,6 @@ namespace ZALLALIA
             LabelDataIndex.Clear();
 
 
-            Int32Eincrease = 1;
             _smoothData = 0;
             _gJLWaveType = GJLWaveType.MagneticField_Z; //检层仪类型
 

@@ -155,15 +155,15 @@ namespace ZALLALIA
                     var strarry = cmdLine.Split('\"');
                     for (int i = 0; i < strarry.Length; i++)
                     {
-                        // Expects "-report <project>.txt <mode file>". After trimming, the first 7
-                        // characters, the length of "-report", are dropped. Everything up to and
+                        // Expects "-report <project>.txt <mode file>". After trimming, the switch
+                        // ("-report" or "-singlereport") is dropped. Everything up to and
                         // including ".txt" is the project path and the rest is the mode file.
                         // Example: "-report a.txt b.xls" gives "a.txt" and "b.xls". If several
                         // segments match, the last one wins.
                         if (strarry[i].Contains("txt"))
                         {
                             var tem1 = strarry[i].TrimStart();
-                            var tem2 = tem1.Remove(0, 7);
+                            var tem2 = tem1.Remove(0, IsSingleReportMode ? "-singlereport".Length : "-report".Length);
                             var tem3 = tem2.TrimStart();
                             int xindex = tem3.IndexOf(".txt");
                             temreportprojectpath = tem3.Substring(0, xindex + 4);

@@ -290,11 +290,11 @@ namespace ZALLALIA
             builder.PageSetup.HeaderDistance = 25.4;
             builder.ParagraphFormat.LineSpacingRule = LineSpacingRule.Exactly;  //固定值
             builder.ParagraphFormat.LineSpacing = 17.007874015748033;
-            // LDataNode and LGJLProjectMessage are indexed by the same index, so they must be at
-            // least as long as LMGDWavePara.
-            for (int index = 0; index < ExportDataManage.LMGDWavePara.Count; index++)
+            // Pages follow the rows' order and ticks; each row's MGDWaveParaIndex picks its file.
+            for (int row = 0; row < ExportDataManage.LDataNode.Count; row++)
             {
-                if (ExportDataManage.LDataNode[index].IsCheckOrNot)
+                int index = ExportDataManage.LDataNode[row].MGDWaveParaIndex;
+                if (ExportDataManage.LDataNode[row].IsCheckOrNot)
                 {
                     double height = SystemParameters.PrimaryScreenHeight;
                     double widt = SystemParameters.PrimaryScreenWidth;
@@ -341,9 +341,10 @@ namespace ZALLALIA
             Aspose.Words.DocumentBuilder builder = new Aspose.Words.DocumentBuilder(doc);
             // Batch Word output has no page breaks between piles, so each pile's image follows the
             // previous pile's table directly.
-            for (int index = 0; index < ExportDataManage.LMGDWavePara.Count; index++)
+            for (int row = 0; row < ExportDataManage.LDataNode.Count; row++)
             {
-                if (ExportDataManage.LDataNode[index].IsCheckOrNot)
+                int index = ExportDataManage.LDataNode[row].MGDWaveParaIndex;
+                if (ExportDataManage.LDataNode[row].IsCheckOrNot)
                 {
                     double height = SystemParameters.PrimaryScreenHeight;
                     double widt = SystemParameters.PrimaryScreenWidth;
@@ -391,9 +392,10 @@ namespace ZALLALIA
             builder.PageSetup.HeaderDistance = 25.4;
             builder.ParagraphFormat.LineSpacingRule = LineSpacingRule.Exactly;  //固定值
             builder.ParagraphFormat.LineSpacing = 17.007874015748033;
-            for (int index = 0; index < ExportDataManage.LMGDWavePara.Count; index++)
+            for (int row = 0; row < ExportDataManage.LDataNode.Count; row++)
             {
-                if (ExportDataManage.LDataNode[index].IsCheckOrNot)
+                int index = ExportDataManage.LDataNode[row].MGDWaveParaIndex;
+                if (ExportDataManage.LDataNode[row].IsCheckOrNot)
                 {
                     double height = SystemParameters.PrimaryScreenHeight;
                     double widt = SystemParameters.PrimaryScreenWidth;

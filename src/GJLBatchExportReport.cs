@@ -145,7 +145,7 @@ namespace ZALLALIA
             CProjectMessagePara.TestPeople = LGJLProjectMessage[CurrentSelectIndex].TestPeople;//检测人员
             CProjectMessagePara.TestMachine = LGJLProjectMessage[CurrentSelectIndex].TestMachine;//检测设备
             CProjectMessagePara.UpDirection = LGJLProjectMessage[CurrentSelectIndex].UpDirection;//上行方向
-            CProjectMessagePara.DesigneLLength = LGJLProjectMessage[CurrentSelectIndex].DesigneLLength;//设计桩长
+            CProjectMessagePara.DesignLength = LGJLProjectMessage[CurrentSelectIndex].DesignLength;//设计桩长
             CProjectMessagePara.TestDate = LGJLProjectMessage[CurrentSelectIndex].TestDate;//检测日期
             CProjectMessagePara.DesigneLLength = LGJLProjectMessage[CurrentSelectIndex].DesigneLLength;//桩长
             CProjectMessagePara.ReportDate = LGJLProjectMessage[CurrentSelectIndex].ReportDate;//报表日期

@@ -360,10 +360,14 @@ namespace ZALLALIA
         private void EnterBatchReport()
         {
             BatchExportReportView batchView = new BatchExportReportView();
+            // Loading the folder's files clears the change marks; the open file's are kept.
+            bool fileChange = CAppFile.isFileChange, messageChange = CAppFile.IsProjectMessageChange;
             if (BatchReportCommands.Fill(batchView))
             {
                 mainContent.Content = batchView;
             }
+            CAppFile.isFileChange = fileChange;
+            CAppFile.IsProjectMessageChange = messageChange;
         }
 
         private void ExitBatchReport()

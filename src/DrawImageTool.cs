@@ -21,10 +21,7 @@ namespace ZALLALIA
             }
             WriteableBitmap bitmap = new WriteableBitmap(width, height, dpiX, dpiY, PixelFormats.Bgr24, null);
             byte[] white = new byte[bitmap.BackBufferStride * height];
-            for (int i = 0; i < white.Length; i++)
-            {
-                white[i] = 255;
-            }
+            ShareElement.memset(white, 255, white.Length);
             bitmap.WritePixels(new Int32Rect(0, 0, width, height), white, bitmap.BackBufferStride, 0);
             return bitmap;
         }

@@ -156,14 +156,16 @@ namespace ZALLALIA
                     for (int i = 0; i < strarry.Length; i++)
                     {
                         // Expects "-report <project>.txt <mode file>". After trimming, the switch
-                        // ("-report" or "-singlereport") is dropped. Everything up to and
+                        // ("-report" or "-singlereport") is dropped where it leads the segment; a
+                        // quoted project path is a segment of its own. Everything up to and
                         // including ".txt" is the project path and the rest is the mode file.
                         // Example: "-report a.txt b.xls" gives "a.txt" and "b.xls". If several
                         // segments match, the last one wins.
                         if (strarry[i].Contains("txt"))
                         {
                             var tem1 = strarry[i].TrimStart();
-                            var tem2 = tem1.Remove(0, IsSingleReportMode ? "-singlereport".Length : "-report".Length);
+                            string reportSwitch = IsSingleReportMode ? "-singlereport" : "-report";
+                            var tem2 = tem1.StartsWith(reportSwitch) ? tem1.Remove(0, reportSwitch.Length) : tem1;
                             var tem3 = tem2.TrimStart();
                             int xindex = tem3.IndexOf(".txt");
                             temreportprojectpath = tem3.Substring(0, xindex + 4);
@@ -191,8 +193,8 @@ namespace ZALLALIA
                         {
                             // Removes the last backslash plus "ZALLALIA.exe", 13 characters,
                             // leaving the folder. Example: "C:\Tools\ZALLALIA.exe" gives
-                            // "C:\Tools".
-                            appfilePath = strarry[i].Remove(strarry[i].LastIndexOf("\\"), 13);
+                            // "C:\Tools". A bare "ZALLALIA.exe" takes the exe's own folder.
+                            appfilePath = strarry[i].LastIndexOf("\\") < 0 ? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\') : strarry[i].Remove(strarry[i].LastIndexOf("\\"), 13);
                         }
                     }
                     // If the exe and the file share one unquoted segment, everything through
@@ -215,7 +217,7 @@ namespace ZALLALIA
                 {
                     if (strarry[i].Contains("ZALLALIA.exe"))
                     {
-                        appfilePath = strarry[i].Remove(strarry[i].LastIndexOf("\\"), 13);
+                        appfilePath = strarry[i].LastIndexOf("\\") < 0 ? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\') : strarry[i].Remove(strarry[i].LastIndexOf("\\"), 13);
                     }
                 }
             }

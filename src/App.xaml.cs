@@ -340,6 +340,7 @@ namespace ZALLALIA
             binding.UpdateSourceTrigger = UpdateSourceTrigger.LostFocus;
             binding.Converter = floatToStringConverter;
             binding.NotifyOnSourceUpdated = true;
+            binding.ValidationRules.Add(startKdRangeValidationRule);
             this.StartKD.SetBinding(TextBox.TextProperty, binding);
 
 
@@ -463,6 +464,10 @@ namespace ZALLALIA
                         needFlush = true;
                     }
                     catch (FormatException fe)
+                    {
+                        sTemp = App.gJLProjectMessage.HoleToPileDistance;
+                    }
+                    catch (OverflowException)
                     {
                         sTemp = App.gJLProjectMessage.HoleToPileDistance;
                     }
@@ -608,6 +613,10 @@ namespace ZALLALIA
                 {
                     sTemp = App.gJLProjectMessage.DesigneLLength;
                 }
+                catch (OverflowException)
+                {
+                    sTemp = App.gJLProjectMessage.DesigneLLength;
+                }
                 // Two decimals: 1.234 is stored as 1.23.
                 textBox.Text = sTemp.ToString("f2");
                 this.DesignLH.GetBindingExpression(TextBox.TextProperty).UpdateSource();
@@ -626,6 +635,10 @@ namespace ZALLALIA
 
                 }
                 catch (FormatException fe)
+                {
+                    sTemp = App.gJLProjectMessage.DesignLength;
+                }
+                catch (OverflowException)
                 {
                     sTemp = App.gJLProjectMessage.DesignLength;
                 }

@@ -166,15 +166,17 @@ namespace ZALLALIA
 
         public bool SaveFile(string filePath = "")
         {
-            SaveAsFile(filePath);
-            return true;
+            return SaveAsFile(filePath);
         }
 
         public bool SaveAsFile(string filePath = "")
         {
+            // False when the write fails; the error has been shown by then.
+            bool isSaved = false;
+            FileStream stream = null;
             try
             {
-                FileStream stream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
+                stream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
                 // Example: DataNumber 100, 2 labels and no scale methods give 533 + 2004 + 20 + 28
                 // reserve + 36 scale = 2621 bytes.
                 int totalLength = 533;
@@ -238,6 +240,7 @@ namespace ZALLALIA
                 stream.Write(buffer, 0, totalLength);
                 stream.Flush();
                 stream.Close();
+                isSaved = true;
             }
             catch( ArgumentException ex )
             {
@@ -255,7 +258,18 @@ namespace ZALLALIA
             {
                 MessageBox.Show(ex.Message, "保存文件错误", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
-            return true;
+            catch( UnauthorizedAccessException ex )
+            {
+                MessageBox.Show(ex.Message, "保存文件错误", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
+            finally
+            {
+                if( stream != null )
+                {
+                    stream.Close();
+                }
+            }
+            return isSaved;
         }
 
         public bool SaveProjectMessagFile(string filePath = "")
@@ -263,7 +277,10 @@ namespace ZALLALIA
             // The cut position is taken from the open file's path, so filePath must have the same
             // length before its extension.
             string savePath = filePath.Remove(App.FileProject.OpenFile.LastIndexOf('.')) + ".RCTP";
-            SaveAsFile(savePath);
+            if( !SaveAsFile(savePath) )
+            {
+                return false;
+            }
             IsProjectMessageChange = false;
             return true;
         }

@@ -92,9 +92,9 @@ namespace ZALLALIA
             Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog();
             dialog.Title = title;
             // The default name is the open file's name without its extension plus "R", e.g. P1.RCT
-            // gives P1R.
+            // gives P1R, and P1 gives P1R.
             string fileName = App.FileProject.OpenFile.Remove(0, App.FileProject.OpenFile.LastIndexOf('\\') + 1);
-            fileName = fileName.Remove(fileName.LastIndexOf('.')) + "R";
+            fileName = (fileName.LastIndexOf('.') < 0 ? fileName : fileName.Remove(fileName.LastIndexOf('.'))) + "R";
             dialog.FileName = fileName;
             dialog.Filter = "导出Excel|*.Xlsx";
             dialog.ValidateNames = true;

@@ -190,6 +190,8 @@ namespace ZALLALIA
                 txtFlag = (int)Math.Ceiling(Math.Log(maxtxtWith / cellWith, 2));//log求整
                 txtFlag = (int)Math.Pow(2, txtFlag * 1);//如果为2的2次幂为4；
             }
+            // A zero width makes txtFlag 0; as in the vertical ruler, every tick is then labelled.
+            if (txtFlag == 0) txtFlag = 1;
             double textY = StaffLoaction == ZALLALIA.StaffLoaction.bottom ? (HRD + 6) : (HRD - 6 - formattedText.Height);
             double X = 1;
             formattedText = null;
@@ -237,9 +239,9 @@ namespace ZALLALIA
                 {
                     X += cellWith * ((OffsetHor > 0f) ? -1 : 1);
                     DrawBigCellHor(drawingContext, pen, X, HRD, cellWith);
-                    // The first extra cell is labelled only when every tick is labelled. After
-                    // that, every txtFlag-th cell gets a label.
-                    if ((AddOrCat == 1 && txtFlag == 1) || (AddOrCat != 1 && AddOrCat % txtFlag == 0))
+                    // Every txtFlag-th extra cell gets a label, so with every tick labelled each
+                    // extra cell does.
+                    if (AddOrCat % txtFlag == 0)
                     {
                         dbigcellData += (_graduationBigStep * txtFlag) * ((OffsetHor > 0f) ? -1 : 1);
                         strValue = ShareElement.ValueToString(dbigcellData, DecimalCount);
@@ -394,7 +396,7 @@ namespace ZALLALIA
                     Y += cellWith * AddOrCat;
                     // Unlike the horizontal loop, the label is drawn before the cell's ticks, at
                     // the new Y.
-                    if ((bbb == 1 && txtFlag == 1) || (txtFlag != 1 && bbb % txtFlag == 0))
+                    if (bbb % txtFlag == 0)
                     {
                         dbigcellData += -1 * txtFlag * _graduationBigStep * AddOrCat;
                         strValue = ShareElement.ValueToString(dbigcellData, DecimalCount);

@@ -16,10 +16,9 @@ namespace ZALLALIA
         public string OriginalFile = String.Empty;
         public string AnalysisFile = String.Empty;
         /// <summary>
-        /// Set when the record is created. "hh" is a 12-hour hour with no AM/PM marker, so 14:05:09
-        /// is written as 02:05:09.
+        /// Set when the record is created, with a 24-hour hour, so 14:05:09 stays 14:05:09.
         /// </summary>
-        public string AnalysisTime = System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+        public string AnalysisTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         public int FileType = 1;
        
     }

@@ -83,15 +83,21 @@ namespace ZALLALIA
                 waitWinow = new WaitWindow();
                 waitWinow.ShowDialog();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                waitWinow.Close();
-                Thread.ResetAbort();
+                waitWinow?.Close();
+                if (e is ThreadAbortException)
+                    Thread.ResetAbort();
             }
         }
 
         private void CloseWaitWindow()
         {
+            // A window thread still starting up is waited for, so its window is closed too.
+            while (waitWinow == null && waitThread != null && waitThread.IsAlive)
+            {
+                Thread.Sleep(10);
+            }
             if (waitWinow == null)
             {
                 return;

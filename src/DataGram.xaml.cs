@@ -46,9 +46,8 @@ namespace ZALLALIA
                 Index = (count - (count % 5)) / 5;
             }
 
-            // With 3 readings Index is 1, and the lookup of reading 3 throws; the catch then
-            // builds the single row from readings 0 to 2. For any other count that throws, the
-            // grid keeps only the rows added before the throw.
+            // Should a lookup still throw, the catch builds the single row of 3 readings, and for
+            // any other count the grid keeps only the rows added before the throw.
             try
             {
                 for (int i = 0; i < Index; i++)
@@ -120,16 +119,18 @@ namespace ZALLALIA
                         else
                         {
 
+                            // With 1, 2, 3 or 7 readings the last rows run out before column
+                            // 3; those cells are left empty.
                             DataNode1 model = new DataNode1
                             {
                                 Height = App.AppFile.m_TestData.Depth2[i],
                                 Z = App.AppFile.m_TestData.X[i],
-                                Height1 = App.AppFile.m_TestData.Depth2[i + Index],
-                                Z1 = App.AppFile.m_TestData.X[i + Index],
-                                Height2 = App.AppFile.m_TestData.Depth2[i + Index * 2],
-                                Z2 = App.AppFile.m_TestData.X[i + Index * 2],
-                                Height3 = App.AppFile.m_TestData.Depth2[i + Index * 3],
-                                Z3 = App.AppFile.m_TestData.X[i + Index * 3],
+                                Height1 = i + Index < count ? App.AppFile.m_TestData.Depth2[i + Index] : -6666,
+                                Z1 = i + Index < count ? App.AppFile.m_TestData.X[i + Index] : -6666,
+                                Height2 = i + Index * 2 < count ? App.AppFile.m_TestData.Depth2[i + Index * 2] : -6666,
+                                Z2 = i + Index * 2 < count ? App.AppFile.m_TestData.X[i + Index * 2] : -6666,
+                                Height3 = i + Index * 3 < count ? App.AppFile.m_TestData.Depth2[i + Index * 3] : -6666,
+                                Z3 = i + Index * 3 < count ? App.AppFile.m_TestData.X[i + Index * 3] : -6666,
                                 Height4 = -6666,
                                 Z4 = -6666,
                                 Height5 = -6666,

@@ -74,6 +74,11 @@ namespace ZALLALIA
                             MessageBox.Show(ex.Message, "数据格式错误", MessageBoxButton.OK, MessageBoxImage.Hand);
                             insertSmooth.Text = "1";
                         }
+                        catch (System.OverflowException ex)
+                        {
+                            MessageBox.Show(ex.Message, "数据格式错误", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            insertSmooth.Text = "1";
+                        }
                         break;
                     case Smooth.MoveSmooth:
                         try
@@ -94,6 +99,11 @@ namespace ZALLALIA
                             }
                         }
                         catch (System.FormatException ex)
+                        {
+                            MessageBox.Show(ex.Message, "数据格式错误", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            dataSmooth.Text = "1";
+                        }
+                        catch (System.OverflowException ex)
                         {
                             MessageBox.Show(ex.Message, "数据格式错误", MessageBoxButton.OK, MessageBoxImage.Hand);
                             dataSmooth.Text = "1";

@@ -107,6 +107,7 @@ namespace ZALLALIA
                         System.Drawing.Font drawFont = new System.Drawing.Font("仿宋体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
                         System.Drawing.SolidBrush drawBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);                    
                         photo.DrawString(roomTempText, drawFont, drawBrush, (float)((data[labelDataInde[i]] - min) * radio - 15+100), height-graw+h*5+2);
+                        drawFont.Dispose(); drawBrush.Dispose();
                     }
                 }
             }

@@ -103,9 +103,11 @@ namespace ZALLALIA
             _actualWidth = this.ActualWidth;
 
             // The pile centre is moved to half the current height on every render. Hit tests and
-            // angle maths read _BigCircleY, so they follow the latest layout. _BigCircleX stays at
-            // its fixed value.
+            // angle maths read _BigCircleY, so they follow the latest layout, and the marker is
+            // placed again around it. _BigCircleX stays at its fixed value.
             _BigCircleY = (float)_actualHeight / 2;
+            if (CurrentDis <= 1000 && CurrentDis >= 0 && CurrrentAngle >= 0 && CurrrentAngle <= 359)
+                CalculePointByAngledis(CurrentDis, CurrrentAngle);
 
             SolidColorBrush _brush = new SolidColorBrush(Colors.White);
             Pen _pen = new Pen(new SolidColorBrush(Colors.Black), 1);
@@ -178,6 +180,8 @@ namespace ZALLALIA
             if (isPointISmallnCircle(Pos) == true)
             {
                 _canMoveSmallCircle = true;
+                // Captured, so the button-up still arrives when it happens outside the control.
+                CaptureMouse();
             }
             else
             {
@@ -221,6 +225,7 @@ namespace ZALLALIA
             // Releasing the button ends the drag, so later mouse moves no longer change the
             // values.
             _canMoveSmallCircle = false;
+            ReleaseMouseCapture();
         }
 
         //点是否符合要求
@@ -267,7 +272,8 @@ namespace ZALLALIA
             float _dis = (float)Math.Sqrt(_xdis * _xdis + _ydis * _ydis);
             // Asin of |dx|/dis gives only 0..90. The branches below turn it into a full bearing
             // using the signs of dx and dy. Screen y grows downward, so a negative dy means north.
-            int _angle = (int)(Math.Asin(Math.Abs(_xdis) / _dis) * 180 / PI); //基本角度
+            // On the pile centre itself there is no bearing, and 0 is taken.
+            int _angle = _dis > 0 ? (int)(Math.Asin(Math.Abs(_xdis) / _dis) * 180 / PI) : 0; //基本角度
 
             if (myAlgorithm.Equal(_xdis, 0) && _ydis < 0)
             {

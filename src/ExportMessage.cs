@@ -179,12 +179,16 @@ namespace ZALLALIA
                             default:
                                 break;
                         }
-                        memg1.DrawString(strPerMsg, new System.Drawing.Font("新宋体", fSuitableSize), new SolidBrush(System.Drawing.Color.Black), textRect, strFormat); 
+                        using (System.Drawing.Font rowFont = new System.Drawing.Font("新宋体", fSuitableSize))
+                        using (SolidBrush rowBrush = new SolidBrush(System.Drawing.Color.Black))
+                            memg1.DrawString(strPerMsg, rowFont, rowBrush, textRect, strFormat);
                     }
                     memg1.Flush();
                     memg1.Dispose();
+                    mypen.Dispose();
                 }
             }
+            pen.Dispose(); br.Dispose();
             // The dirty rect must be added before Unlock, so WPF copies the changed back buffer to
             // the front.
             _waveMsgBitmap.AddDirtyRect(new System.Windows.Int32Rect(0, 0, nWidth, nHeight));

@@ -72,7 +72,8 @@ namespace ZALLALIA
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(writeableBitmap as BitmapSource));
                 // The stream stays open because a System.Drawing image loaded from a stream needs
-                // that stream for as long as the image lives.
+                // that stream for as long as the image lives; both go once the document holds its
+                // copy of the image.
                 MemoryStream stream = new MemoryStream();
                 //自定义格式保存
                 encoder.Save(stream);
@@ -106,6 +107,7 @@ namespace ZALLALIA
                 builder.InsertImage(image, RelativeHorizontalPosition.Margin, 0,
                   RelativeVerticalPosition.Margin, 0, imageHPoints / scale, imageVPoints / scale,
                   Aspose.Words.Drawing.WrapType.Inline);
+                image.Dispose(); stream.Dispose();
 
                 // The table starts on its own page, after the image.
                 builder.InsertBreak(BreakType.PageBreak);
@@ -128,6 +130,7 @@ namespace ZALLALIA
                     builder.InsertImage(image1, RelativeHorizontalPosition.Margin, 0,
                   RelativeVerticalPosition.Margin, 0, imageHPoints1 * 3 / 4, imageVPoints1 * 3 / 4,
                   Aspose.Words.Drawing.WrapType.Inline);
+                    image1.Dispose(); stream1.Dispose();
                 }
                 doc.Save(fileName);
             }
@@ -185,6 +188,7 @@ namespace ZALLALIA
                 builder.InsertImage(image, RelativeHorizontalPosition.Margin, 0,
                 RelativeVerticalPosition.Margin, 0, imageHPoints / scale, imageVPoints / scale,
                 Aspose.Words.Drawing.WrapType.Inline);
+                image.Dispose(); stream.Dispose();
                 this.InsertTable(builder, 10, "宋体", gJLProjectMessage);
                 doc.Save(fileName);
                 string mark = "IXREMEX_RLT(A)";
@@ -320,6 +324,7 @@ namespace ZALLALIA
                     builder.InsertImage(image, RelativeHorizontalPosition.Margin, 0,
                   RelativeVerticalPosition.Margin, 0, imageHPoints / scale, imageVPoints / scale,
                   Aspose.Words.Drawing.WrapType.Inline);
+                    image.Dispose(); stream.Dispose();
                     this.InsertTable(builder, 10, "宋体", ExportDataManage.LGJLProjectMessage[index]);
                     //添加分页符
                     builder.InsertBreak(BreakType.PageBreak);
@@ -368,6 +373,7 @@ namespace ZALLALIA
                     builder.InsertImage(image, RelativeHorizontalPosition.Margin, 0,
                   RelativeVerticalPosition.Margin, 0, imageHPoints / scale, imageVPoints / scale,
                   Aspose.Words.Drawing.WrapType.Inline);
+                    image.Dispose(); stream.Dispose();
                     this.InsertTable(builder, 10, "宋体", ExportDataManage.LGJLProjectMessage[index]);
                 }
             }
@@ -419,6 +425,7 @@ namespace ZALLALIA
                     builder.InsertImage(image, RelativeHorizontalPosition.Margin, 0,
                   RelativeVerticalPosition.Margin, 0, imageHPoints / scale, imageVPoints / scale,
                   Aspose.Words.Drawing.WrapType.Inline);
+                    image.Dispose(); stream.Dispose();
                     this.InsertTable(builder, 10, "宋体", ExportDataManage.LGJLProjectMessage[index]);
                     //添加分页符
                     builder.InsertBreak(BreakType.PageBreak);

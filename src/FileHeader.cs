@@ -37,10 +37,10 @@ namespace ZALLALIA
             HeaderData = Encoding.GetEncoding("GB2312").GetString(buffer, offset, 40).TrimEnd(datachar);
             //解析读取的文件
             string tempstr = HeaderData;
-            // The version is cut out by the position of the first '-' in the full header, but that
-            // position is applied after four characters have already been removed. A header
-            // without '-', or one that is too short, throws.
-            fileversion = tempstr.Remove(0, 4).Remove(0, tempstr.IndexOf('-',0) + 1).Substring(0,tempstr.IndexOf('-',0) + 2);
+            // The first four characters are dropped, and the version follows the first '-' of
+            // what remains. "IXREMEX-V1.01" gives "V1.01". A header that is too short throws.
+            tempstr = tempstr.Remove(0, 4);
+            fileversion = tempstr.Remove(0, tempstr.IndexOf('-',0) + 1).Substring(0,tempstr.IndexOf('-',0) + 2);
             //记录文件版本
             if (App.GJLCurrentEWindowDefine == EWindowDefine.Main)
             {
@@ -72,8 +72,8 @@ namespace ZALLALIA
         /// </summary>
         public bool ClearData()
         {
-            // The version is not cleared, so it keeps the last value read.
             HeaderData = string.Empty;
+            fileversion = string.Empty;
             return true;
         }
     }//FileHeader class end

@@ -539,10 +539,10 @@ namespace ZALLALIA
                 // Pixels per metre across the curve area. For example, a width of 600 gives 500
                 // px; over 0 to 12.5 m that is 40 px/m.
                 _pixelRadioX = iSpaceWave / (_MaxDepth - _MinDepth);
-                if (App.GJLCurrentEWindowDefine == EWindowDefine.EBatchExportReport)
+                if (App.GJLCurrentEWindowDefine == EWindowDefine.EBatchExportReport && App.GJLBatchExportReportMng.CurrentSelectIndex >= 0)
                 {
-                    // In batch export the shift comes from the currently selected file, so
-                    // CurrentSelectIndex must be a valid index here.
+                    // In batch export the shift comes from the currently selected file; with none
+                    // selected, SetValue draws the open file, whose shift is used.
                     this._mouseYiju = (float)(App.GJLBatchExportReportMng.LMGDAppFile[
                                                 App.GJLBatchExportReportMng.CurrentSelectIndex
                                             ].m_TestBaseArgs.Shift * 1.0 / 1000 / (_MaxDepth - _MinDepth) * iSpaceWave);
@@ -675,7 +675,7 @@ namespace ZALLALIA
             else//批量导出
             {
                 int curSelectGJLIndex = App.GJLBatchExportReportMng.CurrentSelectIndex;
-                if (App.GJLBatchExportReportMng.LMGDAppFile[curSelectGJLIndex].IsOpen && this.isLeftButtonDown == true)
+                if (curSelectGJLIndex >= 0 && App.GJLBatchExportReportMng.LMGDAppFile[curSelectGJLIndex].IsOpen && this.isLeftButtonDown == true)
                 {
 
                     //获取鼠标相对窗体位置
@@ -822,7 +822,9 @@ namespace ZALLALIA
                 //刷新位图
                 g.Flush();
                 g.Dispose();
+                MyPen.Dispose();
             }
+            PenFigureLines.Dispose(); BrushBackGround.Dispose(); penDash.Dispose(); lazyDash.Dispose();
 
             // Marking the whole area dirty before Unlock makes WPF show the new pixels.
             waveBitmap.AddDirtyRect(new System.Windows.Int32Rect(0, 0, width, height));
@@ -969,7 +971,9 @@ namespace ZALLALIA
                 //刷新位图
                 g.Flush();
                 g.Dispose();
+                MyPen.Dispose(); pen.Dispose();
             }
+            PenFigureLines.Dispose(); BrushBackGround.Dispose(); penDash.Dispose(); lazyDash.Dispose();
 
             _waveBitmap.AddDirtyRect(new System.Windows.Int32Rect(0, 0, width, height));
             _waveBitmap.Unlock();
@@ -993,8 +997,11 @@ namespace ZALLALIA
 
 
                 string valueStr1 = string.Empty;
-                // The displayed length adds the hole-to-pile distance to the plotted depth.
-                valueStr1 = ShareElement.ToString(_x[(LabeLineDepthindex[i])] + App.gJLProjectMessage.HoleToPileDistance, 2) + "m";
+                // The displayed length adds the hole-to-pile distance to the plotted depth; in batch
+                // export, the selected item's, as the ruler does.
+                float holeToPileDistance = App.GJLCurrentEWindowDefine != EWindowDefine.EBatchExportReport || App.GJLBatchExportReportMng.CurrentSelectIndex < 0
+                    ? App.gJLProjectMessage.HoleToPileDistance : App.GJLBatchExportReportMng.LGJLProjectMessage[App.GJLBatchExportReportMng.CurrentSelectIndex].HoleToPileDistance;
+                valueStr1 = ShareElement.ToString(_x[(LabeLineDepthindex[i])] + holeToPileDistance, 2) + "m";
                 valueStr1 = "测试长度:" + valueStr1;
                 float HalfTextLenth = g.MeasureString(valueStr1, new System.Drawing.Font("宋体", 11)).Width;
 
@@ -1229,7 +1236,7 @@ namespace ZALLALIA
         {
             float curDepth = 0.0f;
             float minDepth = 0.0f;
-            if (App.GJLCurrentEWindowDefine != EWindowDefine.EBatchExportReport)
+            if (App.GJLCurrentEWindowDefine != EWindowDefine.EBatchExportReport || App.GJLBatchExportReportMng.CurrentSelectIndex < 0)
             {
                 curDepth = (float)this._MaxDepth;
                 curDepth = (float)curDepth + App.gJLProjectMessage.HoleToPileDistance;

@@ -86,9 +86,9 @@ namespace ZALLALIA
                 WMA[i] = sum / sum_of_weighting;
             }
 
-            // The last t + 1 positions keep the input value. For length 10 and t = 4, indices 5 to
-            // 9 are copied, overwriting the average at 5. When t ≥ length, every value is copied.
-            for (int i = Math.Max(0, _I32YLengh - t - 1); i < _I32YLengh; i++)
+            // The last t positions keep the input value. For length 10 and t = 4, indices 6 to 9
+            // are copied. When t ≥ length, every value is copied.
+            for (int i = Math.Max(0, _I32YLengh - t); i < _I32YLengh; i++)
             {
                 WMA[i] = _FAY[i];
             }

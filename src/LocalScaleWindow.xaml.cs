@@ -38,26 +38,28 @@ namespace ZALLALIA
             // Accepts an optional leading minus, digits and an optional fraction. "-12.5" passes,
             // while ".5" and "5." do not.
             Regex re = new Regex("^(-?\\d+)(\\.\\d+)?$");
+            bool isValid = true;
             if (re.IsMatch(txtMaxValue.Text.ToString()) && double.TryParse(txtMaxValue.Text.ToString(), out double result))
             {
                 // Stored as float, so long inputs lose precision.
                 maxValue = (float)result;
             }
             else
-            { MessageBox.Show("最大值输入不合法！", "提示", MessageBoxButton.OK, MessageBoxImage.Error); }
+            { isValid = false; MessageBox.Show("最大值输入不合法！", "提示", MessageBoxButton.OK, MessageBoxImage.Error); }
             // Each box is checked on its own, and one that fails keeps its previous value.
             if (re.IsMatch(txtMinValue.Text.ToString()) && double.TryParse(txtMinValue.Text.ToString(), out result))
             {
                 minValue = (float)result;
             }
             else
-            { MessageBox.Show("最小值输入不合法！", "提示", MessageBoxButton.OK, MessageBoxImage.Error); }
+            { isValid = false; MessageBox.Show("最小值输入不合法！", "提示", MessageBoxButton.OK, MessageBoxImage.Error); }
             // The comparison is strict, so equal values are rejected. Setting DialogResult closes
             // the window and is only allowed when it was opened with ShowDialog. Any failure
             // leaves the window open.
             if (maxValue > minValue)
             {
-                DialogResult = true;
+                if (isValid)
+                    DialogResult = true;
             }
             else
             {

@@ -69,7 +69,10 @@ namespace ZALLALIA
             {
                 return false;
             }
-            App.AppFile.SaveProjectMessagFile(App.FileProject.OpenFile);
+            if (!App.AppFile.SaveProjectMessagFile(App.FileProject.OpenFile))
+            {
+                return false;
+            }
             CAppFile.isFileChange = false;
             App.FileProject.GetPath();
             myMainView.paraBar.InitialTreeNode(App.FileProject.FileDocumentPath, App.FileProject.FilePath);
@@ -106,9 +109,8 @@ namespace ZALLALIA
         private void SaveAsFileWithDialog()
         {
             SaveFileDialog dialog = new SaveFileDialog { Filter = "分析文件|*.RCTP", FileName = Path.GetFileNameWithoutExtension(App.FileProject.OpenFile) };
-            if (dialog.ShowDialog(this) == true)
+            if (dialog.ShowDialog(this) == true && App.AppFile.SaveAsFile(dialog.FileName))
             {
-                App.AppFile.SaveAsFile(dialog.FileName);
                 CAppFile.isFileChange = false;
                 CAppFile.IsProjectMessageChange = false;
             }

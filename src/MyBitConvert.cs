@@ -80,7 +80,7 @@ namespace ZALLALIA
         /// </summary>
         public static int BooleanInBytes(bool value, byte[] bytes, int startIndex)
         {
-            if (System.Buffer.ByteLength(bytes) < startIndex + 8)
+            if (System.Buffer.ByteLength(bytes) < startIndex + 1)
             {
                 return 0;
             }

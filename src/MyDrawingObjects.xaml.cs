@@ -116,8 +116,7 @@ namespace ZALLALIA
         public object Convert(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
-            ShareElement.StrToDateTime(value as string);
-            return value;
+            return ShareElement.StrToDateTime(value as string);
         }
         public object ConvertBack(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)

@@ -127,36 +127,50 @@ namespace ZALLALIA
             //工程名称
             if (!string.IsNullOrEmpty(ProName))
             {
-                // Bytes are written without padding or a length limit; text longer than its field
-                // overwrites the next field, and an empty value leaves the old bytes in the
-                // buffer.
-                Encoding.GetEncoding("GB2312").GetBytes(ProName, 0, ProName.Length, buffer, offset);
+                // Each value is cut to whole characters that fit its field and padded with spaces;
+                // an empty value leaves the old bytes in the buffer.
+                WriteField(ProName, buffer, offset, 80);
             }
             //桩的编号
             if (!string.IsNullOrEmpty(PileId))
             {
-                Encoding.GetEncoding("GB2312").GetBytes(PileId, 0, PileId.Length, buffer, offset + 80);
+                WriteField(PileId, buffer, offset + 80, 80);
             }
             //测试地点
             if (!string.IsNullOrEmpty(TestPlace))
             {
-                Encoding.GetEncoding("GB2312").GetBytes(TestPlace, 0, TestPlace.Length, buffer, offset + 160);
+                WriteField(TestPlace, buffer, offset + 160, 80);
             }
             //测试人员
             if (!string.IsNullOrEmpty(TestPople))
             {
-                Encoding.GetEncoding("GB2312").GetBytes(TestPople, 0, TestPople.Length, buffer, offset + 240);
+                WriteField(TestPople, buffer, offset + 240, 80);
             }
             //测试日期
             if (!string.IsNullOrEmpty(TestDate))
             {
-                Encoding.GetEncoding("GB2312").GetBytes(TestDate, 0, TestDate.Length, buffer, offset + 320);
+                WriteField(TestDate, buffer, offset + 320, 19);
             }
             if (!string.IsNullOrEmpty(SavePath))
             {
-                Encoding.GetEncoding("GB2312").GetBytes(SavePath, 0, SavePath.Length, buffer, offset + 339);
+                WriteField(SavePath, buffer, offset + 339, 80);
             }
             return true;
+        }
+
+        private static void WriteField(string text, byte[] buffer, int offset, int length)
+        {
+            Encoding encoding = Encoding.GetEncoding("GB2312");
+            int count = text.Length;
+            while (encoding.GetByteCount(text.Substring(0, count)) > length)
+            {
+                count--;
+            }
+            for (int i = 0; i < length; i++)
+            {
+                buffer[offset + i] = 32;
+            }
+            encoding.GetBytes(text, 0, count, buffer, offset);
         }
         public bool ClearData()
         {

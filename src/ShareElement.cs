@@ -199,11 +199,12 @@ namespace ZALLALIA
             len = len < 4 ? 4 : len;
             byte[] tmpbytes = new byte[len];
 
-            MyBitConvert.Int32InBytes(nameLen, tmpbytes, 0);
+            // The prefix is the byte count of the UTF-16 text, which ReadString reads back.
+            MyBitConvert.Int32InBytes(nameLen * 2, tmpbytes, 0);
             fs.Write(tmpbytes, 0, 4);
 
             Encoding.Unicode.GetBytes(__str, 0, nameLen, tmpbytes, 0);
-            fs.Write(tmpbytes, 0, nameLen);
+            fs.Write(tmpbytes, 0, nameLen * 2);
         }
 
         public static int ConcreteGradeToIndex(int ConcreteGrade)
@@ -230,12 +231,13 @@ namespace ZALLALIA
 
         /// <summary>
         /// Counts how many times the fraction must be multiplied by 10 to reach 1. For example,
-        /// 0.05 gives 2. Negative values return 0.
+        /// 0.05 gives 2. Negative values, and a fraction below 1e-9 such as a rounding residue,
+        /// return 0.
         /// </summary>
         public static int GetDecimalNum(double dvalue)
         {
             double d = dvalue - (int)dvalue;
-            if (d < float.Epsilon)
+            if (d < 0.000000001)
             {
                 return 0;
             }
@@ -441,7 +443,7 @@ namespace ZALLALIA
 
         /// <summary>
         /// Shrinks from ORIGINAL_FONT_SIZE in steps of FONT_SIZE_STEP until the text fits the
-        /// rectangle. The last font is not disposed.
+        /// rectangle, or until one more step would leave no size.
         /// </summary>
         public static float GetSuitableFontSize(System.Drawing.Graphics g, string fontname, string content,
             System.Drawing.Rectangle rectangle)
@@ -451,7 +453,7 @@ namespace ZALLALIA
             //计算文本长宽  
             float contentWidth = g.MeasureString(content, ft).Width;
             float contentHeight = g.MeasureString(content, ft).Height;
-            while (contentWidth > rectangle.Width || contentHeight > rectangle.Height)
+            while ((contentWidth > rectangle.Width || contentHeight > rectangle.Height) && fontsize > ShareElement.FONT_SIZE_STEP)
             {
                 ft.Dispose();
                 fontsize -= ShareElement.FONT_SIZE_STEP;  //以FONT_SIZE_STEP的幅度缩小字体  
@@ -459,6 +461,7 @@ namespace ZALLALIA
                 contentWidth = g.MeasureString(content, ft).Width;
                 contentHeight = g.MeasureString(content, ft).Height;
             }
+            ft.Dispose();
             return fontsize;
         }
 

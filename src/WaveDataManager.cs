@@ -370,11 +370,12 @@ namespace ZALLALIA
             int temp = DataNumber / 2;
             OrgToSmooth(ref temp);
             _CurrentLabelDataIndex = temp;
-            UpdateGJLMessageValue(_CurrentLabelDataIndex);
             if (isSetProjectMessage)
             {
                 SetGJLProjectMessageData(appFile, ZALLALIA.App.gJLProjectMessage);
             }
+            // After the project data, so the height adds this file's 试孔桩距.
+            UpdateGJLMessageValue(_CurrentLabelDataIndex);
             // Loading is not a user change, so the change flags are cleared after the project data
             // is filled in.
             CAppFile.isFileChange = false;
@@ -1204,6 +1205,7 @@ namespace ZALLALIA
                         && index > method.LocalScaleEndIndex && index < method.LocalScaleStartIndex))
                     {
                         isSuccess = false;
+                        MessageBox.Show("无法在已做缩放的区间内选择区间缩放起点！");
                         break;
                     }
                 }
@@ -1220,10 +1222,6 @@ namespace ZALLALIA
                 {
                     OperateType.Remove(2);
                 }
-            }
-            else
-            {
-                MessageBox.Show("无法在已做缩放的区间内选择区间缩放起点！");
             }
 
 

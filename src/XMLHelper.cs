@@ -22,11 +22,14 @@ namespace ZALLALIA
             // this never returns false.
             try
             {
-                FileStream w_Fs = new FileStream(fileName, FileMode.Create);
-                XmlSerializer w_xmlSearializer = new XmlSerializer(typeof(T));
-                w_xmlSearializer.Serialize(w_Fs, obj);
-                w_Fs.Close();
-                return true;
+                // The using block closes the file also when Serialize throws.
+                using (FileStream w_Fs = new FileStream(fileName, FileMode.Create))
+                {
+                    XmlSerializer w_xmlSearializer = new XmlSerializer(typeof(T));
+                    w_xmlSearializer.Serialize(w_Fs, obj);
+                    w_Fs.Close();
+                    return true;
+                }
             }
             catch (Exception e)
             {
@@ -50,11 +53,13 @@ namespace ZALLALIA
                 {
                     return default(T);
                 }
-                FileStream w_Fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                XmlSerializer w_xmlSearializer = new XmlSerializer(typeof(T));
-                T w_Config = (T)w_xmlSearializer.Deserialize(w_Fs);
-                w_Fs.Close();
-                return w_Config;
+                using (FileStream w_Fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    XmlSerializer w_xmlSearializer = new XmlSerializer(typeof(T));
+                    T w_Config = (T)w_xmlSearializer.Deserialize(w_Fs);
+                    w_Fs.Close();
+                    return w_Config;
+                }
             }
             catch (Exception e)
             {

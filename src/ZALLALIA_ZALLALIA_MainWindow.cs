@@ -161,7 +161,7 @@ namespace ZALLALIA
             _ExportWordCommand.InputGestures.Add(new KeyGesture(Key.W, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+W"));
 
             _ExportEMFImageCommand = new RoutedUICommand("ExportEMFImage", "ExportEMFImage", typeof(CustomCommands));
-            _ExportEMFImageCommand.InputGestures.Add(new KeyGesture(Key.E, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+E"));
+            _ExportEMFImageCommand.InputGestures.Add(new KeyGesture(Key.M, ModifierKeys.Control | ModifierKeys.Shift, "Ctrl+Shift+M"));
 
         }
         /// <summary>
@@ -657,9 +657,7 @@ namespace ZALLALIA
                 if (_height != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height = value;
-                    // The event carries the name "深度", not "Height". Any listener that filters by
-                    // property name has to compare against this string.
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height");
                 }
             }
             get
@@ -674,8 +672,7 @@ namespace ZALLALIA
                 if (_Z != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z = value;
-                    // The event carries the name "Z值", not "Z".
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z");
                 }
             }
             get
@@ -741,10 +738,7 @@ namespace ZALLALIA
                 if (_height != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height = value;
-                    // Every depth setter in this class raises "深度", and every value setter raises
-                    // "Z值". A listener therefore cannot tell from the name which of the six pairs
-                    // changed.
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height");
                 }
             }
             get
@@ -759,7 +753,7 @@ namespace ZALLALIA
                 if (_Z != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z");
                 }
             }
             get
@@ -774,7 +768,7 @@ namespace ZALLALIA
                 if (_height1 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height1 = value;
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height1");
                 }
             }
             get
@@ -789,7 +783,7 @@ namespace ZALLALIA
                 if (_Z1 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z1 = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z1");
                 }
             }
             get
@@ -804,7 +798,7 @@ namespace ZALLALIA
                 if (_height2 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height2 = value;
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height2");
                 }
             }
             get
@@ -819,7 +813,7 @@ namespace ZALLALIA
                 if (_Z2 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z2 = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z2");
                 }
             }
             get
@@ -834,7 +828,7 @@ namespace ZALLALIA
                 if (_height3 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height3 = value;
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height3");
                 }
             }
             get
@@ -849,7 +843,7 @@ namespace ZALLALIA
                 if (_Z3 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z3 = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z3");
                 }
             }
             get
@@ -864,7 +858,7 @@ namespace ZALLALIA
                 if (_height4 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height4 = value;
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height4");
                 }
             }
             get
@@ -879,7 +873,7 @@ namespace ZALLALIA
                 if (_Z4 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z4 = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z4");
                 }
             }
             get
@@ -894,7 +888,7 @@ namespace ZALLALIA
                 if (_height5 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _height5 = value;
-                    this.OnPropertyChanged("深度");
+                    this.OnPropertyChanged("Height5");
                 }
             }
             get
@@ -909,7 +903,7 @@ namespace ZALLALIA
                 if (_Z5 != value)                     // 只有当新值与原来的值不相等时才触发 PropertyChanged 事件
                 {
                     _Z5 = value;
-                    this.OnPropertyChanged("Z值");
+                    this.OnPropertyChanged("Z5");
                 }
             }
             get
@@ -983,8 +977,9 @@ namespace ZALLALIA
         }
 
         /// <summary>
-        /// This returns true when the text parses as a float or is a lone ".". A lone "." does not
-        /// parse on its own, so it is allowed explicitly so that a decimal point can be typed. Null
+        /// This returns true when the text parses as a float or is a lone "." or "-". Neither
+        /// parses on its own, so both are allowed explicitly so that a decimal point or a minus
+        /// sign can be typed. Null
         /// returns true, because Convert.ToSingle on a null object gives 0 without throwing. A
         /// space, a letter or an empty string fails to parse and returns false.
         /// </summary>
@@ -994,7 +989,7 @@ namespace ZALLALIA
             {
                 // The "as string" keeps a non-string argument from matching here. Such an argument
                 // falls through to Convert.ToSingle, which decides whether it is valid.
-                if ((data as string) == ".")
+                if ((data as string) == "." || (data as string) == "-")
                     return true;
                 // The parsed result is discarded. Only whether this call throws is used as the
                 // answer.

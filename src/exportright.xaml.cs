@@ -147,7 +147,7 @@ namespace ZALLALIA
         private void UpToTopClick(object sender, RoutedEventArgs e)
         {
             //gDagaGrid.SelectedIndex 不能为0
-            if (gDagaGrid.SelectedIndex != 0)
+            if (gDagaGrid.SelectedIndex > 0)
             {
                 //对number排序 
                 GJLDataNode[] temp1 = App.GJLBatchExportReportMng.LDataNode.ToArray();//将每一个值赋值给 temp1
@@ -213,7 +213,7 @@ namespace ZALLALIA
         private void DownClick(object sender, RoutedEventArgs e)
         {
             //gDagaGrid.SelectedIndex 不能为最后一项
-            if (gDagaGrid.SelectedIndex < App.GJLBatchExportReportMng.LDataNode.Count - 1)
+            if (gDagaGrid.SelectedIndex >= 0 && gDagaGrid.SelectedIndex < App.GJLBatchExportReportMng.LDataNode.Count - 1)
             {
                 //对number排序 
                 GJLDataNode[] temp1 = App.GJLBatchExportReportMng.LDataNode.ToArray();
@@ -237,7 +237,7 @@ namespace ZALLALIA
 
         private void DownToBottomClick(object sender, RoutedEventArgs e)
         {
-            if (gDagaGrid.SelectedIndex != App.GJLBatchExportReportMng.LDataNode.Count - 1)
+            if (gDagaGrid.SelectedIndex >= 0 && gDagaGrid.SelectedIndex != App.GJLBatchExportReportMng.LDataNode.Count - 1)
             {
                 //对number排序 
                 GJLDataNode[] temp1 = App.GJLBatchExportReportMng.LDataNode.ToArray();

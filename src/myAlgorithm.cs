@@ -321,9 +321,8 @@ namespace ZALLALIA
         }
 
         /// <summary>
-        /// Growth is measured from the mean of [firstpoint, lastpoint], yet that sum is divided by
-        /// len. This sets the offset that is removed and then restored. Indexes up to lastpoint
-        /// must be below len.
+        /// Growth is measured from the mean of [firstpoint, lastpoint], the offset that is removed
+        /// and then restored. Indexes up to lastpoint must be below len.
         /// </summary>
         static public void ExpAmplify(ref float[] d1, int len, int firstpoint, int lastpoint, int iExp)
         {
@@ -344,7 +343,7 @@ namespace ZALLALIA
             {
                 avr += d1[k];
             }
-            aver = avr / len;
+            aver = avr / (lastpoint - firstpoint + 1);
             for (int k = 0; k < len; k++)
             {
                 d1[k] = d1[k] - aver;

@@ -50,7 +50,8 @@ namespace Aspose.Words
         public void InsertImage(System.Drawing.Image image, RelativeHorizontalPosition horzPos, double left,
             RelativeVerticalPosition vertPos, double top, double width, double height, WrapType wrapType)
         {
-            Add(new Block { Format = ParagraphFormat.Copy(), Image = image, ImageWidth = width, ImageHeight = height });
+            // The document keeps its own copy, so the caller may dispose the image.
+            Add(new Block { Format = ParagraphFormat.Copy(), Image = new System.Drawing.Bitmap(image), ImageWidth = width, ImageHeight = height });
             _paragraph = null;
         }
 

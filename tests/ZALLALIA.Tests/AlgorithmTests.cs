@@ -65,6 +65,12 @@ namespace ZALLALIA.Tests
             Assert.Equal(2.5f + 1.5f * 4, data[3], 4);
             Assert.True(data[0] < 1f);
 
+            // over points 1 and 2 the mean is 2.5: point 2's deviation 0.5 grows four times
+            float[] part = { 1f, 2f, 3f, 4f };
+            myAlgorithm.ExpAmplify(ref part, 4, 1, 2, 4);
+            Assert.Equal(2.5f + 0.5f * 4, part[2], 4);
+            Assert.Equal(4f, part[3], 4);
+
             float[] unchanged = { 1f, 2f, 3f };
             myAlgorithm.ExpAmplify(ref unchanged, 3, 0, 2, 1);
             Assert.Equal(new[] { 1f, 2f, 3f }, unchanged);

@@ -169,6 +169,13 @@ namespace ZALLALIA.Tests
             Assert.Equal("张三", read.TestPople);
             Assert.Equal("2026-12-01 08:30:00", read.TestDate);
             Assert.Equal(8, Encoding.GetEncoding("GB2312").GetByteCount(read.ProName));
+
+            // 41 characters take 82 bytes: the name keeps the 40 that fit, and the pile id after it stays whole
+            info = new ProjectInfo { ProName = new string('桥', 41), TestDate = "2026-12-01 08:30:00" };
+            info.WriteFile(ref buffer, 80);
+            read.ReadFile(buffer, 80);
+            Assert.Equal(new string('桥', 40), read.ProName);
+            Assert.Equal("ZK-12", read.PileId);
         }
     }
 }

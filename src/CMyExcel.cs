@@ -94,7 +94,7 @@ namespace ZALLALIA
             // The default name is the open file's name without its extension plus "R", e.g. P1.RCT
             // gives P1R, and P1 gives P1R.
             string fileName = App.FileProject.OpenFile.Remove(0, App.FileProject.OpenFile.LastIndexOf('\\') + 1);
-            fileName = (fileName.LastIndexOf('.') < 0 ? fileName : fileName.Remove(fileName.LastIndexOf('.'))) + "R";
+            fileName = System.IO.Path.GetFileNameWithoutExtension(fileName) + "R";
             dialog.FileName = fileName;
             dialog.Filter = "导出Excel|*.Xlsx";
             dialog.ValidateNames = true;

@@ -988,6 +988,10 @@ namespace ZALLALIA
         {
             //直线绘制标记线
             System.Drawing.Pen markPen = new System.Drawing.Pen(System.Drawing.Color.Black, 1.4f);
+            // The displayed length adds the hole-to-pile distance to the plotted depth; in batch
+            // export, the selected item's, as the ruler does.
+            float holeToPileDistance = App.GJLCurrentEWindowDefine != EWindowDefine.EBatchExportReport || App.GJLBatchExportReportMng.CurrentSelectIndex < 0
+                ? App.gJLProjectMessage.HoleToPileDistance : App.GJLBatchExportReportMng.LGJLProjectMessage[App.GJLBatchExportReportMng.CurrentSelectIndex].HoleToPileDistance;
 
             for (int i = 0; i < LabeLineDepthindex.Count; i++)
             {
@@ -997,10 +1001,6 @@ namespace ZALLALIA
 
 
                 string valueStr1 = string.Empty;
-                // The displayed length adds the hole-to-pile distance to the plotted depth; in batch
-                // export, the selected item's, as the ruler does.
-                float holeToPileDistance = App.GJLCurrentEWindowDefine != EWindowDefine.EBatchExportReport || App.GJLBatchExportReportMng.CurrentSelectIndex < 0
-                    ? App.gJLProjectMessage.HoleToPileDistance : App.GJLBatchExportReportMng.LGJLProjectMessage[App.GJLBatchExportReportMng.CurrentSelectIndex].HoleToPileDistance;
                 valueStr1 = ShareElement.ToString(_x[(LabeLineDepthindex[i])] + holeToPileDistance, 2) + "m";
                 valueStr1 = "测试长度:" + valueStr1;
                 float HalfTextLenth = g.MeasureString(valueStr1, new System.Drawing.Font("宋体", 11)).Width;
